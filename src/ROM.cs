@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Gimmick
+{
+    /// <summary>
+    /// Keeps the ROM body without its 16-byte iNES header, plus the file path, so the body can be
+    /// written back.
+    /// </summary>
+    class ROM
+    {
+        private const int _headerSize = 16;
+        /// <summary>
+        /// A file is accepted only at exactly 16 + 393216 = 393232 bytes.
+        /// </summary>
+        private const int _romSize = 393216; // size with header removed, which is all we need
+
+        private byte[] _romStore;
+        private string _romPath;
+
+        #region get / set
+
+        public byte[] ROMStore { get { return _romStore; } set { _romStore = value; } }
+
+        #endregion
+
+        /// <summary>
+        /// Open a ROM (.nes)
+        /// </summary>
+        /// <returns>Returns true if a file was opened, false on not. It expects that if no file has been opened, that there should be no changes to the app state</returns>
+        public bool OpenROM()
+        {
+            // open file dialog, expecting a .nes rom
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = "NES ROMs (*.nes)|*.nes| All Files (*.*)|*.*";
+            ofd.ShowDialog();
+
+            // FileName stays empty when the dialog is cancelled.
+            if (ofd.FileName != "")
+            {
+                // save path for saving after
+                _romPath = ofd.FileName;
+
+                // open file
+                try
+                {
+                    // Only access errors and bad headers are caught here; other I/O exceptions
+                    // propagate to the caller.
+                    _romStore = File.ReadAllBytes(ofd.FileName);
+
+                    // check for header
+                    if (General.StringSearch("NES", _romStore, 0) == 0 && _romStore.Length == _romSize + _headerSize)
+                    {
+                        // remove header
+                        Array.Copy(_romStore, _headerSize, _romStore, 0, _romSize);
+                        // Array.Copy handles the overlapping shift correctly, and the resize then
+                        // drops the 16 bytes left over at the end.
+                        Array.Resize<byte>(ref _romStore, _romSize);
+                        return true;
+                    }
+                    else
+                    {
+                        // handle bad/incorrect file types or header
+                        throw new BadINESHeaderException();
+                    }
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    MessageBox.Show(Properties.Resources.ROMNotAccessable, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+                catch (BadINESHeaderException)
+                {
+                    MessageBox.Show(Properties.Resources.ROMBadHeader, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Save the current ROM to path. Assumes that a ROM has been OPENED before hand and the header still is present
+        /// </summary>
+        public void SaveROM()
+        {
+            try
+            {
+                // OpenWrite does not truncate, so the existing header bytes stay and only the body
+                // after them is overwritten.
+                FileStream fs = File.OpenWrite(_romPath);
+                fs.Seek(_headerSize, SeekOrigin.Begin);
+                fs.Write(_romStore, 0, _romSize);
+                fs.Close();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                MessageBox.Show("ROM is no longer accessible?", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (FileNotFoundException)
+            {
+                MessageBox.Show("The ROM has been renamed, deleted or moved", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Thrown and caught inside OpenROM to route a bad file to the header error message.
+    /// </summary>
+    class BadINESHeaderException : Exception
+    {
+        public BadINESHeaderException() { }
+    }
+}
