@@ -36,27 +36,35 @@ namespace Gimmick
             ofd.Filter = "NES ROMs (*.nes)|*.nes| All Files (*.*)|*.*";
             ofd.ShowDialog();
 
-            // FileName stays empty when the dialog is cancelled.
-            if (ofd.FileName != "")
-            {
-                // save path for saving after
-                _romPath = ofd.FileName;
+            return OpenROM(ofd.FileName);
+        }
 
+        /// <summary>
+        /// Open the ROM file the dialog picked. Nothing changes unless the file is accepted.
+        /// </summary>
+        public bool OpenROM(string fileName)
+        {
+            // FileName stays empty when the dialog is cancelled.
+            if (fileName != "")
+            {
                 // open file
                 try
                 {
                     // Only access errors and bad headers are caught here; other I/O exceptions
                     // propagate to the caller.
-                    _romStore = File.ReadAllBytes(ofd.FileName);
+                    byte[] romStore = File.ReadAllBytes(fileName);
 
                     // check for header
-                    if (General.StringSearch("NES", _romStore, 0) == 0 && _romStore.Length == _romSize + _headerSize)
+                    if (General.StringSearch("NES", romStore, 0) == 0 && romStore.Length == _romSize + _headerSize)
                     {
                         // remove header
-                        Array.Copy(_romStore, _headerSize, _romStore, 0, _romSize);
+                        Array.Copy(romStore, _headerSize, romStore, 0, _romSize);
                         // Array.Copy handles the overlapping shift correctly, and the resize then
                         // drops the 16 bytes left over at the end.
-                        Array.Resize<byte>(ref _romStore, _romSize);
+                        Array.Resize<byte>(ref romStore, _romSize);
+                        _romStore = romStore;
+                        // save path for saving after
+                        _romPath = fileName;
                         return true;
                     }
                     else
