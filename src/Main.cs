@@ -341,6 +341,7 @@ namespace Gimmick
         private Sprite _selectedSprite;
 
         internal ROM ROM { get { return _rom; } }
+        internal Level CurrentLevel { get { return _currentLevel; } }
 
         public Main()
         {
