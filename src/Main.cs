@@ -167,14 +167,14 @@ namespace Gimmick
             this.MenuItem_BlockNumbers.CheckOnClick = true;
             this.MenuItem_BlockNumbers.Name = "MenuItem_BlockNumbers";
             this.MenuItem_BlockNumbers.Text = "&Block numbers";
-            this.MenuItem_BlockNumbers.CheckedChanged += new EventHandler(this.MenuItem_BlockNumbers_CheckedChanged);
+            this.MenuItem_BlockNumbers.CheckedChanged += new EventHandler(this.MenuItem_Numbers_CheckedChanged);
             // 
             // MenuItem_SpriteNumbers
             // 
             this.MenuItem_SpriteNumbers.CheckOnClick = true;
             this.MenuItem_SpriteNumbers.Name = "MenuItem_SpriteNumbers";
             this.MenuItem_SpriteNumbers.Text = "&Sprite numbers";
-            this.MenuItem_SpriteNumbers.CheckedChanged += new EventHandler(this.MenuItem_SpriteNumbers_CheckedChanged);
+            this.MenuItem_SpriteNumbers.CheckedChanged += new EventHandler(this.MenuItem_Numbers_CheckedChanged);
             // 
             // MenuItem_Animate
             // 
@@ -369,8 +369,7 @@ namespace Gimmick
         internal void LoadLevel(int level)
         {
             _currentLevel = new Level(_rom.ROMStore, level);
-            _currentLevel.SetBlockDrawMode(MenuItem_BlockNumbers.Checked ? LevelDrawMode.Numbers : LevelDrawMode.TilesAndPalettes);
-            _currentLevel.SetSpriteDrawMode(MenuItem_SpriteNumbers.Checked ? LevelDrawMode.Numbers : LevelDrawMode.TilesAndPalettes);
+            SetDrawModes();
 
             foreach (ToolStripMenuItem levelItem in MenuItem_Level.DropDownItems)
                 levelItem.Checked = (int)levelItem.Tag == level;
@@ -470,16 +469,19 @@ namespace Gimmick
             DBP_Map.Invalidate();
         }
 
-        private void MenuItem_BlockNumbers_CheckedChanged(object sender, EventArgs e)
+        private void MenuItem_Numbers_CheckedChanged(object sender, EventArgs e)
         {
-            _currentLevel.SetBlockDrawMode(MenuItem_BlockNumbers.Checked ? LevelDrawMode.Numbers : LevelDrawMode.TilesAndPalettes);
+            SetDrawModes();
             InvalidateGraphicalForms();
         }
 
-        private void MenuItem_SpriteNumbers_CheckedChanged(object sender, EventArgs e)
+        /// <summary>
+        /// Draws blocks and sprites as the View menu's number items say
+        /// </summary>
+        private void SetDrawModes()
         {
+            _currentLevel.SetBlockDrawMode(MenuItem_BlockNumbers.Checked ? LevelDrawMode.Numbers : LevelDrawMode.TilesAndPalettes);
             _currentLevel.SetSpriteDrawMode(MenuItem_SpriteNumbers.Checked ? LevelDrawMode.Numbers : LevelDrawMode.TilesAndPalettes);
-            InvalidateGraphicalForms();
         }
 
         private void MenuItem_Animate_CheckedChanged(object sender, EventArgs e)
