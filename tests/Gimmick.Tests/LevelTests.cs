@@ -8,7 +8,7 @@ namespace Gimmick.Tests
     {
         static Color NES(int index)
         {
-            return new Level(TestRom.Build(), 0).LoadedPalette.NESColors[index];
+            return new Palette(TestRom.Build(), 0).NESColors[index];
         }
 
         [Fact]
