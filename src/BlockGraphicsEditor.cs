@@ -67,9 +67,9 @@ namespace Gimmick
 		//Hide instead of close
 		private void BlockGraphicsEditor_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// A close caused by the owner is let through so the application can exit. Any other
-			// close only hides the form.
-			if (e.CloseReason == CloseReason.FormOwnerClosing) {
+			// A close caused by the owner, the application or the system is let through so the
+			// application can exit. Any other close only hides the form.
+			if (e.CloseReason == CloseReason.FormOwnerClosing || e.CloseReason == CloseReason.ApplicationExitCall || e.CloseReason == CloseReason.WindowsShutDown) {
 				return;
 			}
 			e.Cancel = true;

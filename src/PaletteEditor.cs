@@ -49,10 +49,10 @@ namespace Gimmick {
 
 		/// <summary>
 		/// Closing only hides the window, so the same instance can be shown again. It is disposed
-		/// only when the owner form closes.
+		/// only when the owner form closes, or the application or the system ends.
 		/// </summary>
 		private void PaletteEditor_FormClosing(object sender, FormClosingEventArgs e) {
-			if(e.CloseReason == CloseReason.FormOwnerClosing) {
+			if(e.CloseReason == CloseReason.FormOwnerClosing || e.CloseReason == CloseReason.ApplicationExitCall || e.CloseReason == CloseReason.WindowsShutDown) {
 				return;
 			}
 			e.Cancel = true;

@@ -398,9 +398,9 @@ namespace Gimmick
 
         private void SpritePropertyEditor_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Only closing by the owner really closes the form. Otherwise it is hidden, so the
-            // same instance can be shown again.
-            if (e.CloseReason == CloseReason.FormOwnerClosing)
+            // Only closing by the owner, the application or the system really closes the form.
+            // Otherwise it is hidden, so the same instance can be shown again.
+            if (e.CloseReason == CloseReason.FormOwnerClosing || e.CloseReason == CloseReason.ApplicationExitCall || e.CloseReason == CloseReason.WindowsShutDown)
                 return;
             e.Cancel = true;
             this.Visible = false;	// Hide me

@@ -67,6 +67,16 @@ namespace Gimmick.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Raises the form's closing event for the reason; true when the close was cancelled
+        /// </summary>
+        static bool Closing(Form form, CloseReason reason)
+        {
+            FormClosingEventArgs args = new FormClosingEventArgs(reason, false);
+            typeof(Form).GetMethod("OnFormClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { args });
+            return args.Cancel;
+        }
+
         static T Editor<T>(Main main) where T : Form
         {
             return main.OwnedForms.OfType<T>().Single();
@@ -162,6 +172,24 @@ namespace Gimmick.Tests
             Level level = main.CurrentLevel;
             Color expected = level.LoadedPalette.NESColors[(0x1F + level.LoadedMap.GetAttribute(level.LoadedMap.GetBlock(0, 0)) * 4 + 1) & 0x3F];
             Assert.Equal(expected.ToArgb(), Picture(Find<DoubleBufferPanel>(main, "DBP_Map")).GetPixel(2, 2).ToArgb());
+        }
+
+        [Fact]
+        public void EditorWindowsHideWhenClosedButLetTheApplicationEnd()
+        {
+            string path;
+            Main main = Open(TestRom.Build(), out path);
+            Click(main, "MenuItem_BlockGraphics");
+            Click(main, "MenuItem_Palettes");
+            Click(main, "MenuItem_SpriteProperties");
+            Assert.Equal(3, main.OwnedForms.Length);
+            foreach (Form editor in main.OwnedForms)
+            {
+                Assert.True(Closing(editor, CloseReason.UserClosing));
+                Assert.False(editor.Visible);
+                Assert.False(Closing(editor, CloseReason.ApplicationExitCall));
+                Assert.False(Closing(editor, CloseReason.WindowsShutDown));
+            }
         }
 
         [Fact]
