@@ -140,9 +140,9 @@ namespace Gimmick
 			e.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
 			e.Graphics.DrawImage(_currentLevel.LoadedTiles.GetTileBitmapBG(_selectedTile,
 																Combo_TilePalettePreview.SelectedIndex,
-																Combo_BlockScreenPreview.SelectedIndex,
+																Combo_TileScreenPreview.SelectedIndex,
 																_currentLevel.LoadedPalette.GetSinglePalette(Combo_TilePalettePreview.SelectedIndex,
-																											Combo_BlockScreenPreview.SelectedIndex)),
+																											Combo_TileScreenPreview.SelectedIndex)),
 													0, 0, DBP_TilesetSelect.Width, DBP_TilesetSelect.Height);
 		}
 
@@ -150,7 +150,8 @@ namespace Gimmick
 		private void DBP_BlockSelect_Paint(object sender, PaintEventArgs e)
 		{
 			e.Graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-			e.Graphics.DrawImage(_currentLevel.GetBlockBitmap(0, 0, _selectedBlock),
+			e.Graphics.DrawImage(_currentLevel.GetBlockBitmap(Combo_BlockScreenPreview.SelectedIndex / Map.ScreensY,
+													Combo_BlockScreenPreview.SelectedIndex % Map.ScreensY, _selectedBlock),
 													0, 0, DBP_BlockSelect.Width, DBP_BlockSelect.Height);
 		}
 #endregion//Forms
@@ -204,6 +205,7 @@ namespace Gimmick
 
 			if (e.Button == MouseButtons.Left) {
 				_selectedTile = _currentLevel.LoadedMap.BlockTiles[_selectedBlock][quarterBlock];
+				Label_TileSelect.Text = _selectedTile.ToString("X");
 				DBP_TilesetSelect.Invalidate();
 			} else if (e.Button == MouseButtons.Right) {
 				_currentLevel.LoadedMap.BlockTiles[_selectedBlock][quarterBlock] = _selectedTile;
