@@ -189,12 +189,14 @@ namespace Gimmick
                 {
                     // The number mode uses only screen column 0 of the shared cache, because the
                     // label does not depend on the screen. This sharing is why a mode change must
-                    // clear the flags.
-                    _blockCachedBitmaps[block, 0] = new Bitmap(16, 16, PixelFormat.Format32bppPArgb);
+                    // clear the flags. The bitmap is painted over, as in the tile mode.
+                    if (_blockCachedBitmaps[block, 0] == null)
+                        _blockCachedBitmaps[block, 0] = new Bitmap(16, 16, PixelFormat.Format32bppPArgb);
                     using (Graphics gDrawNumbers = Graphics.FromImage(_blockCachedBitmaps[block, 0]))
+                    using (Font font = new Font(FontFamily.GenericMonospace, 8f))
                     {
                         gDrawNumbers.Clear(Color.Green);
-                        gDrawNumbers.DrawString(block.ToString("X"), new Font(FontFamily.GenericMonospace, 8f), Brushes.White, new PointF(0, 0));
+                        gDrawNumbers.DrawString(block.ToString("X"), font, Brushes.White, new PointF(0, 0));
                     }
 
                     _blockCacheFlags[block, 0] = true;
@@ -267,8 +269,9 @@ namespace Gimmick
             // labelled with its index. Positions must hold at least that many.
             for (int i = 0; i < Checkpoints.CheckpointsPerLevel; i++)
             {
-                g.FillRectangle(new SolidBrush(Color.Purple), _loadedCheckpoints.Positions[i].X, _loadedCheckpoints.Positions[i].Y, 16, 16);
-                g.DrawString(i.ToString(), new Font(FontFamily.GenericMonospace, 8f), new SolidBrush(Color.White), _loadedCheckpoints.Positions[i]);
+                g.FillRectangle(Brushes.Purple, _loadedCheckpoints.Positions[i].X, _loadedCheckpoints.Positions[i].Y, 16, 16);
+                using (Font font = new Font(FontFamily.GenericMonospace, 8f))
+                    g.DrawString(i.ToString(), font, Brushes.White, _loadedCheckpoints.Positions[i]);
             }
         }
 

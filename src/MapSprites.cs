@@ -111,7 +111,8 @@ namespace Gimmick
                 else
                 {
                     g.Clear(Color.Red);
-                    g.DrawString(type.ToString("X"), new Font(FontFamily.GenericMonospace, 8f), Brushes.White, new PointF(0, 0));
+                    using (Font font = new Font(FontFamily.GenericMonospace, 8f))
+                        g.DrawString(type.ToString("X"), font, Brushes.White, new PointF(0, 0));
                 }
             }
             return bitmap;

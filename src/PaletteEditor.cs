@@ -147,7 +147,9 @@ namespace Gimmick {
 			Color[] paletteColors = _currentLevel.LoadedPalette.GetGamePaletteColorArray(GameCombo_Palette.SelectedIndex);
 			for(int pY = 0; pY < 2; pY++) {
 				for(int pX = 0; pX < 16; pX++) {
-					e.Graphics.FillRectangle(new SolidBrush(paletteColors[pX + pY * 16]), pX * 16, pY * 16, 16, 16);
+					using(SolidBrush brush = new SolidBrush(paletteColors[pX + pY * 16])) {
+						e.Graphics.FillRectangle(brush, pX * 16, pY * 16, 16, 16);
+					}
 				}
 			}
 		}
@@ -155,7 +157,9 @@ namespace Gimmick {
 		private void DBP_NESPalette_Paint(object sender, PaintEventArgs e) {
 			for(int pY = 0; pY < 4; pY++) {
 				for(int pX = 0; pX < 16; pX++) {
-					e.Graphics.FillRectangle(new SolidBrush(_currentLevel.LoadedPalette.NESColors[pX + pY * 16]), pX * 16, pY * 16, 16, 16);
+					using(SolidBrush brush = new SolidBrush(_currentLevel.LoadedPalette.NESColors[pX + pY * 16])) {
+						e.Graphics.FillRectangle(brush, pX * 16, pY * 16, 16, 16);
+					}
 				}
 			}
 		}
