@@ -95,12 +95,13 @@ namespace Gimmick
         {
             try
             {
-                // OpenWrite does not truncate, so the existing header bytes stay and only the body
-                // after them is overwritten.
-                FileStream fs = File.OpenWrite(_romPath);
-                fs.Seek(_headerSize, SeekOrigin.Begin);
-                fs.Write(_romStore, 0, _romSize);
-                fs.Close();
+                // FileMode.Open does not truncate, so the existing header bytes stay and only the
+                // body after them is overwritten. A missing file is not made anew.
+                using (FileStream fs = new FileStream(_romPath, FileMode.Open, FileAccess.Write))
+                {
+                    fs.Seek(_headerSize, SeekOrigin.Begin);
+                    fs.Write(_romStore, 0, _romSize);
+                }
             }
             catch (UnauthorizedAccessException)
             {
