@@ -5,16 +5,16 @@ namespace Gimmick {
 	public class Tiles {
 		byte[]                _chrSpriteBanks  = new byte[Sprite.TotalTypes];
 		byte[]                _chrSpriteSlots  = new byte[Sprite.TotalTypes];
-		byte[][]              _chr             = new byte[8192][];
-		Bitmap[, ,]           _cachedTiles     = new Bitmap[Map.ScreensTotal, Palette.NESPalettes / 2, 8192];
-		bool[, ,]             _cacheFlags      = new bool[Map.ScreensTotal, Palette.NESPalettes / 2, 8192];
-		byte[]                _chrBank4Banks   = new byte[8];
-		byte[]                _chrBank5Banks   = new byte[8];
-		byte[]                _chrBank6Banks   = new byte[8];
+		byte[][]              _chr             = new byte[_chrTiles][];
+		Bitmap[, ,]           _cachedTiles     = new Bitmap[Map.ScreensTotal, Palette.NESPalettes / 2, _chrTiles];
+		bool[, ,]             _cacheFlags      = new bool[Map.ScreensTotal, Palette.NESPalettes / 2, _chrTiles];
+		byte[]                _chrBank4Banks   = new byte[_chrBanksPerLevel];
+		byte[]                _chrBank5Banks   = new byte[_chrBanksPerLevel];
+		byte[]                _chrBank6Banks   = new byte[_chrBanksPerLevel];
 		byte[]                _chrScreenIndexes  = new byte[Map.ScreensTotal];
 		byte[]				  _chrAnimationScreenIndexes = new byte[Map.ScreensTotal];
-		byte[]                _chrAnimationDelays = new byte[12];
-		byte[][]              _chrAnimationBanks = new byte[12][];
+		byte[]                _chrAnimationDelays = new byte[_chrTotalAnimations];
+		byte[][]              _chrAnimationBanks = new byte[_chrTotalAnimations][];
 		int                   _chrAnimationIndex;
 		/// <summary>
 		/// 8192 tiles of 16 bytes each give 0x20000.
@@ -53,7 +53,7 @@ namespace Gimmick {
 		}
 		public static int     CHRAnimationFrames {
 			get {
-				return 4;
+				return _chrAnimationFrames;
 			}
 		}
 		public static int     CHRTiles {
@@ -73,12 +73,12 @@ namespace Gimmick {
 		}
 		public static byte Flip {
 			get {
-				return _chrTilesPerBank;
+				return _flip;
 			}
 		}
 		public static byte Mirror {
 			get {
-				return _chrTotalBanks;
+				return _mirror;
 			}
 		}
 		public static byte UseSingleTile {
@@ -173,9 +173,9 @@ namespace Gimmick {
 				_chrAnimationScreenIndexes[screen] = romStore[levelAnimationBanksAddress + screen];
 			}
 			// Each level owns 8 consecutive bytes in each bank table.
-			Array.Copy(romStore, _chrBank4Pointer + ((levelLoad) * 8), _chrBank4Banks, 0, _chrBanksPerLevel);
-			Array.Copy(romStore, _chrBank5Pointer + ((levelLoad) * 8), _chrBank5Banks, 0, _chrBanksPerLevel);
-			Array.Copy(romStore, _chrBank6Pointer + ((levelLoad) * 8), _chrBank6Banks, 0, _chrBanksPerLevel);
+			Array.Copy(romStore, _chrBank4Pointer + levelLoad * _chrBanksPerLevel, _chrBank4Banks, 0, _chrBanksPerLevel);
+			Array.Copy(romStore, _chrBank5Pointer + levelLoad * _chrBanksPerLevel, _chrBank5Banks, 0, _chrBanksPerLevel);
+			Array.Copy(romStore, _chrBank6Pointer + levelLoad * _chrBanksPerLevel, _chrBank6Banks, 0, _chrBanksPerLevel);
 			for(i = 0; i < _chrTotalAnimations; i++) {
 				_chrAnimationBanks[i] = new byte[_chrAnimationFrames];
 				Array.Copy(romStore, _chrAnimationPointer + i * _chrAnimationFrames, _chrAnimationBanks[i], 0, _chrAnimationFrames);
@@ -198,9 +198,9 @@ namespace Gimmick {
 				romStore[levelTileAddress + screen] = (byte)((romStore[levelTileAddress + screen] & 0b11000111) | (_chrScreenIndexes[screen] << 3));
 				romStore[levelAnimationBanksAddress + screen] = _chrAnimationScreenIndexes[screen];
 			}
-			Array.Copy(_chrBank4Banks, 0, romStore, _chrBank4Pointer + ((levelSave) * 8), 8);
-			Array.Copy(_chrBank5Banks, 0, romStore, _chrBank5Pointer + ((levelSave) * 8), 8);
-			Array.Copy(_chrBank6Banks, 0, romStore, _chrBank6Pointer + ((levelSave) * 8), 8);
+			Array.Copy(_chrBank4Banks, 0, romStore, _chrBank4Pointer + levelSave * _chrBanksPerLevel, _chrBanksPerLevel);
+			Array.Copy(_chrBank5Banks, 0, romStore, _chrBank5Pointer + levelSave * _chrBanksPerLevel, _chrBanksPerLevel);
+			Array.Copy(_chrBank6Banks, 0, romStore, _chrBank6Pointer + levelSave * _chrBanksPerLevel, _chrBanksPerLevel);
 			for(int i = 0; i < _chrTotalAnimations; i++) {
 				Array.Copy(_chrAnimationBanks[i], 0, romStore, _chrAnimationPointer + i * _chrAnimationFrames, _chrAnimationFrames);
 			}
@@ -214,14 +214,14 @@ namespace Gimmick {
 		/// </summary>
 		public Bitmap GetTileBitmapBG(int tile, int tilePaletteID, int screen, Color[] tilePalette) {
 			// check if we are within the first 3 banks
-			if(tile < 24 * 8) {
+			if(tile < 3 * _chrTilesPerBank) {
 				// find asigned index for screen
 				int scr = _chrScreenIndexes[screen];
 				// Tiles 0-191 span three 64-tile windows: 0-63, 64-127 and 128-191. For example,
 				// tile 70 with bank 0x12 resolves to 0x12*64 + 6 = 1158.
 				if(tile < _chrTilesPerBank) {
 					tile = _chrBank4Banks[scr] * _chrTilesPerBank + tile % _chrTilesPerBank;
-				} else if(tile < _chrTotalBanks) {
+				} else if(tile < 2 * _chrTilesPerBank) {
 					tile = _chrBank5Banks[scr] * _chrTilesPerBank + tile % _chrTilesPerBank;
 				} else {
 					tile = _chrBank6Banks[scr] * _chrTilesPerBank + tile % _chrTilesPerBank;
