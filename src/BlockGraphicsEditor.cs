@@ -86,8 +86,8 @@ namespace Gimmick
 					if (b + i * 16 < Map.TotalBlocks) {
 						// The preview index is split into screen coordinates: index / ScreensY and
 						// index % ScreensY.
-						e.Graphics.DrawImage(_currentLevel.GetBlockBitmap((byte)(Combo_BlockScreenPreview.SelectedIndex / Map.ScreensY),
-													(byte)(Combo_BlockScreenPreview.SelectedIndex % Map.ScreensY),
+						e.Graphics.DrawImage(_currentLevel.GetBlockBitmap(Combo_BlockScreenPreview.SelectedIndex / Map.ScreensY,
+													Combo_BlockScreenPreview.SelectedIndex % Map.ScreensY,
 													(byte)(b + i * 16)),
 												b * 16, i * 16);
 					} else //Draw rectangles to signify unused blocks
@@ -260,12 +260,12 @@ namespace Gimmick
 		}
 		private void DBP_Blocks_MouseMove(object sender, MouseEventArgs e)
 		{
-			int B = e.X / 16 + (e.Y / 16 * 16);
-			if (B >= Map.TotalBlocks) {
+			int block = e.X / 16 + (e.Y / 16 * 16);
+			if (block >= Map.TotalBlocks) {
 				return;
 			}//Block outside of block editor, do nothing
 
-			Label_BlockHover.Text = B.ToString("X");
+			Label_BlockHover.Text = block.ToString("X");
 		}
 
 		//Clear on mouse leave
@@ -285,8 +285,7 @@ namespace Gimmick
 		private void InvalidateMain()
 		{
 			// The owner must be the Main form, or the cast throws.
-			Main MF = (Main)this.Owner;
-			MF.InvalidateGraphicalForms();
+			((Main)this.Owner).InvalidateGraphicalForms();
 		}
 
 #region Windows Form Designer generated code

@@ -98,7 +98,7 @@ namespace Gimmick {
 			this.ScreenCombo_PaletteIndex.Name = "ScreenCombo_PaletteIndex";
 			this.ScreenCombo_PaletteIndex.Size = new System.Drawing.Size(72, 21);
 			this.ScreenCombo_PaletteIndex.TabIndex = 2;
-			this.ScreenCombo_PaletteIndex.SelectedIndexChanged += new System.EventHandler(this.ScreenCombo_Palette_SelectedIndexChanged);
+			this.ScreenCombo_PaletteIndex.SelectedIndexChanged += new System.EventHandler(this.ScreenCombo_PaletteIndex_SelectedIndexChanged);
 			// 
 			// groupBox1
 			// 

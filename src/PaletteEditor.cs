@@ -88,7 +88,7 @@ namespace Gimmick {
 			SetScreenComboLevelPalette();
 		}
 
-		private void ScreenCombo_Palette_SelectedIndexChanged(object sender, EventArgs e) {
+		private void ScreenCombo_PaletteIndex_SelectedIndexChanged(object sender, EventArgs e) {
 			if(_currentLevel == null || _supressEvents) {
 				return;
 			}
@@ -204,8 +204,7 @@ namespace Gimmick {
 
 		private void InvalidateMain() {
 			// The owner must be a Main, or the cast throws.
-			Main owner = (Main)Owner;
-			owner.InvalidateGraphicalForms();
+			((Main)Owner).InvalidateGraphicalForms();
 		}
 	}
 }

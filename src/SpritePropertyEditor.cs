@@ -411,8 +411,7 @@ namespace Gimmick
             // Without an owner there is nothing to repaint. The owner must be a Main, or the cast
             // throws.
             if (this.Owner == null) return;
-            Main main = (Main)this.Owner;
-            main.InvalidateSprite(sprite);
+            ((Main)this.Owner).InvalidateSprite(sprite);
         }
     }
 }
