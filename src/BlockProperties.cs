@@ -8,7 +8,6 @@ namespace Gimmick
     public class BlockProperties
     {
         // offsets inside the level's 8kb bank
-        private const int _levelBankSize = 0x2000;
         private const int _subPropertiesPointer = 0x1D00;
         private const int _mainPropertiesPointer = 0x1E00;
         private const int _propertiesSize = 0x100;
@@ -18,14 +17,14 @@ namespace Gimmick
 
         public BlockProperties(byte[] romStore, int levelLoad)
         {
-            int bank = levelLoad * _levelBankSize;
+            int bank = levelLoad * Level.LevelBankSize;
             Array.Copy(romStore, bank + _subPropertiesPointer, _subProperties, 0, _propertiesSize);
             Array.Copy(romStore, bank + _mainPropertiesPointer, _mainProperties, 0, _propertiesSize);
         }
 
         public void Save(byte[] romStore, int levelSave)
         {
-            int bank = levelSave * _levelBankSize;
+            int bank = levelSave * Level.LevelBankSize;
             Array.Copy(_subProperties, 0, romStore, bank + _subPropertiesPointer, _propertiesSize);
             Array.Copy(_mainProperties, 0, romStore, bank + _mainPropertiesPointer, _propertiesSize);
         }

@@ -11,7 +11,6 @@ namespace Gimmick
 
         private const int _checkpointsPerLevel = 4;
         // offset inside the level's 8kb bank
-        private const int _levelBankSize = 0x2000;
         private const int _checkpointsPointer = 0x1F30;
 
         private Point[] _positions = new Point[_checkpointsPerLevel];
@@ -20,7 +19,7 @@ namespace Gimmick
 
         public Checkpoints(byte[] romStore, int levelLoad)
         {
-            int address = levelLoad * _levelBankSize + _checkpointsPointer;
+            int address = levelLoad * Level.LevelBankSize + _checkpointsPointer;
             for (int i = 0; i < _checkpointsPerLevel; i++, address += 4)
             {
                 _positions[i] = new Point(romStore[address] | (romStore[address + 1] << 8),
@@ -30,7 +29,7 @@ namespace Gimmick
 
         public void Save(byte[] romStore, int levelSave)
         {
-            int address = levelSave * _levelBankSize + _checkpointsPointer;
+            int address = levelSave * Level.LevelBankSize + _checkpointsPointer;
             for (int i = 0; i < _checkpointsPerLevel; i++, address += 4)
             {
                 romStore[address] = (byte)_positions[i].X;

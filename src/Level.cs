@@ -31,6 +31,10 @@ namespace Gimmick
         private static int[] _levelPropertyPointers = { 0x1BE0, 0x3BE0, 0x5BE0, 0x7BE0, 0x9BE0, 0xBBE0, 0xDBE0 };
         public static int[] LevelPropertyPointers { get { return _levelPropertyPointers; } }
 
+        // each level's data fills its own 8kb bank, level 0 first
+        public static int LevelBankSize { get { return _levelBankSize; } }
+        private const int _levelBankSize = 0x2000;
+
         #endregion
 
         public int LevelID { get { return _levelID; } }

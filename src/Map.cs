@@ -23,7 +23,6 @@ namespace Gimmick
         private const int _tilesPerBlock = 4;
 
         // offsets inside the level's 8kb bank
-        private const int _levelBankSize = 0x2000;
         private const int _mapPointer = 0x0000;
         private const int _blockTilesPointer = 0x1800;
         private const int _attributePointer = 0x1C00;
@@ -37,7 +36,7 @@ namespace Gimmick
 
         public Map(byte[] romStore, int levelLoad)
         {
-            int bank = levelLoad * _levelBankSize;
+            int bank = levelLoad * Level.LevelBankSize;
             Array.Copy(romStore, bank + _mapPointer, _blocks, 0, _blocks.Length);
             for (int b = 0; b < _totalBlocks; b++)
             {
@@ -49,7 +48,7 @@ namespace Gimmick
 
         public void Save(byte[] romStore, int levelSave)
         {
-            int bank = levelSave * _levelBankSize;
+            int bank = levelSave * Level.LevelBankSize;
             Array.Copy(_blocks, 0, romStore, bank + _mapPointer, _blocks.Length);
             for (int b = 0; b < _totalBlocks; b++)
                 Array.Copy(_blockTiles[b], 0, romStore, bank + _blockTilesPointer + b * _tilesPerBlock, _tilesPerBlock);

@@ -6,19 +6,18 @@ namespace Gimmick
     public class Music
     {
         // offset inside the level's 8kb bank
-        private const int _levelBankSize = 0x2000;
         private const int _musicPointer = 0x1F28;
 
         private byte _track;
 
         public Music(byte[] romStore, int levelLoad)
         {
-            _track = romStore[levelLoad * _levelBankSize + _musicPointer];
+            _track = romStore[levelLoad * Level.LevelBankSize + _musicPointer];
         }
 
         public void Save(byte[] romStore, int levelSave)
         {
-            romStore[levelSave * _levelBankSize + _musicPointer] = _track;
+            romStore[levelSave * Level.LevelBankSize + _musicPointer] = _track;
         }
     }
 }

@@ -19,7 +19,6 @@ namespace Gimmick
         private const int _totalPalettes = 32;
         private const int _globalPalettesPointer = 0x3C000;
         // offsets inside the level's 8kb bank
-        private const int _levelBankSize = 0x2000;
         private const int _screenIndexesPointer = 0x1F00;
         private const int _levelIndexesPointer = 0x1F20;
 
@@ -52,7 +51,7 @@ namespace Gimmick
                 Array.Copy(romStore, _globalPalettesPointer + p * paletteSize, _globalPalettes[p], 0, paletteSize);
             }
             // keep the indexes inside the tables they pick from
-            int bank = levelLoad * _levelBankSize;
+            int bank = levelLoad * Level.LevelBankSize;
             for (int l = 0; l < _palettesPerLevel; l++)
                 _levelIndexes[l] = (byte)(romStore[bank + _levelIndexesPointer + l] % _totalPalettes);
             for (int s = 0; s < Map.ScreensTotal; s++)
@@ -64,7 +63,7 @@ namespace Gimmick
             int paletteSize = _nesPalettes * _coloursPerPalette;
             for (int p = 0; p < _totalPalettes; p++)
                 Array.Copy(_globalPalettes[p], 0, romStore, _globalPalettesPointer + p * paletteSize, paletteSize);
-            int bank = levelSave * _levelBankSize;
+            int bank = levelSave * Level.LevelBankSize;
             Array.Copy(_levelIndexes, 0, romStore, bank + _levelIndexesPointer, _palettesPerLevel);
             Array.Copy(_screenIndexes, 0, romStore, bank + _screenIndexesPointer, Map.ScreensTotal);
         }
